@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class KanaInfo : ACardInfo {
+    public override void Initialize(ACardData cardData){
+        CardData = cardData;
+        Status = CardStatus.facedown;
+        CardData.JudgeValue = ((KanaData)CardData).InfoId;
+        CardData.Kind = -1;        
+        base.gameObject.GetComponentInParent<RectTransform>().DOScale(1f, 1.3f)
+                                .OnComplete(() =>{
+                                    return;
+                                });
+    }
+
+    public override void TouchCard(){        
+        gameObject.GetComponentInParent<CardManager>().TouchCard(this);
+     }
+}
