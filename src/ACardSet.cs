@@ -213,7 +213,7 @@ public abstract class ACardSet : ICardSet {
     }
 
     //動的な図情報共通部分
-    public virtual void SetupCardFrameComponents (Transform ttf, string targetObjectName, Color32? targetColor, Color32? targetOutlineColor, TextAnchor? textAnchor, VerticalWrapMode? verticalWrapMode) {
+    public virtual void SetupCardFrameComponents (Transform ttf, string targetObjectName, Color32? targetColor, Color32? targetOutlineColor, TextAnchor? textAnchor, VerticalWrapMode? verticalWrapMode = null) {
         GameObject targetGameObject = null;
         Text targetTextComponent = null;
         Outline targetOutline = null;
@@ -248,7 +248,7 @@ public abstract class ACardSet : ICardSet {
     }
 
     //動的な説明情報共通部分
-    public virtual void SetTextComponentSize (Text targetTextComponent, int? fontSize, float width, float height, float x, float y, Color32? color) {
+    public virtual void SetTextComponentSize (Text targetTextComponent, int? fontSize, float width, float height, float x = 0, float y = 0, Color32? color = null) {
         if (fontSize != null) targetTextComponent.fontSize = fontSize.Value;
         targetTextComponent.rectTransform.sizeDelta = new Vector2(width, height);
         targetTextComponent.rectTransform.localPosition = new Vector2(x, y);

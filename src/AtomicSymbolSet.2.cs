@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using UnityEngine;
 using UnityEngine.UI;
-using static CardAnimation;
+using static ACardAnimation;
 
 public class AtomicSymbolSet : ACardSet
 {

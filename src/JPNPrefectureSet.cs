@@ -357,10 +357,10 @@ public class JPNPrefectureSet : ACardSet
     private void SetTextComponent(GameObject targetCard, List<int> processedNumberList, JPNPrefectureData nfd, int i)
     {
         Text tempText = AddAndSetTextComponent("cardText", targetCard,
-             isEnabled: true, 
-             raycastTarget: false, 
+             isSupportRichText: true, 
+             isRaycastTarget: false, 
              textAnchor: TextAnchor.MiddleCenter, 
-             fontColor: Color.black);
+             color: Color.black);
 
         SetTextComponentSize(CurrentSetting.cardContents, tempText);
 

@@ -4,7 +4,6 @@ using DG.Tweening;
 using UnityEngine.UI;
 using System.Data;
 using System.Data.SqlClient;
-using Mono.Data.Sqlite;
 
 /// <summary>
 /// 国旗ゲームモードのクラスです。
