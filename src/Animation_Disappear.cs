@@ -14,7 +14,7 @@ public class Animation_Disappear : ACardAnimation
 
         // Only a face-up card starts; switching to disappearingAnim makes a repeat call on the
         // same card do nothing.
-        if (cardInfo.Status == CardStatus.facingup)
+        if (cardInfo.Status == CardStatus.faceup)
         {
             cardInfo.Status = CardStatus.disappearingAnim;
 

@@ -15,7 +15,7 @@ public class Animation_Facedown : ACardAnimation
 
         // Only a face-up card starts; switching to facingdownAnim stops a second call from
         // starting another flip on the same card.
-        if (cardInfo.Status == CardStatus.facingup)
+        if (cardInfo.Status == CardStatus.faceup)
         {
             cardInfo.Status = CardStatus.facingdownAnim;
 

@@ -335,6 +335,9 @@ public static class CurrentSetting
                 currentGameMode += "_JH";
                 break;
             case CardContents.JR:
+                currentGameMode += "_JR";
+                break;
+            case CardContents.EH:
                 currentGameMode += "_EH";
                 break;
             case CardContents.HR:
