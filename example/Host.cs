@@ -55,9 +55,16 @@ public class Host
 
     class HostError : Exception { public HostError(string message) : base(message) { } }
 
+    /// <summary>An active object by name, or by a path such as HelpView/CloseButton.</summary>
     static GameObject Find(string name)
     {
-        var go = GameObject.Find(name);
+        var parts = name.Split(new[] { '/' }, 2);
+        var go = GameObject.Find(parts[0]);
+        if (go != null && parts.Length > 1)
+        {
+            var child = go.transform.Find(parts[1]);
+            go = child != null && child.gameObject.activeInHierarchy ? child.gameObject : null;
+        }
         if (go == null) throw new HostError("no active object named " + name);
         return go;
     }
@@ -118,6 +125,14 @@ public class Host
         return Regex.Replace(rich ?? "", "<[^>]*>", "").Replace("\n", " / ").Trim();
     }
 
+    /// <summary>The object's path below its scene root, e.g. ResultDialog/BG_Score.</summary>
+    static string PathOf(Transform t)
+    {
+        string path = t.gameObject.name;
+        for (t = t.parent; t != null && t.parent != null; t = t.parent) path = t.gameObject.name + "/" + path;
+        return path;
+    }
+
     static bool OnCard(Transform t)
     {
         for (; t != null; t = t.parent) if (t.gameObject.tag == "Card") return true;
@@ -129,7 +144,9 @@ public class Host
         for (int i = 0; i < t.childCount; i++)
         {
             var text = t.GetChild(i).GetComponent<Text>();
+            var image = t.GetChild(i).GetComponent<Image>();
             if (text != null && text.enabled && Plain(text.text).Length > 0) faces.Add(Plain(text.text));
+            if (image != null && image.enabled && image.sprite != null) faces.Add(image.sprite.name);
             CardTexts(t.GetChild(i), faces);
         }
     }
@@ -145,14 +162,16 @@ public class Host
             var toggle = go.GetComponent<Toggle>();
             var dropdown = go.GetComponent<Dropdown>();
             if (toggle != null)
-                output.WriteLine("toggle " + go.name + " [" + (toggle.isOn ? "x" : " ") + "] " + go.GetComponentInChildren<Text>().text + (toggle.interactable ? "" : " (disabled)"));
+                output.WriteLine("toggle " + PathOf(go.transform) + " [" + (toggle.isOn ? "x" : " ") + "] " + go.GetComponentInChildren<Text>().text + (toggle.interactable ? "" : " (disabled)"));
             else if (dropdown != null)
-                output.WriteLine("dropdown " + go.name + " = " + dropdown.value + " " + (dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : "")
+                output.WriteLine("dropdown " + PathOf(go.transform) + " = " + dropdown.value + " " + (dropdown.value < dropdown.options.Count ? dropdown.options[dropdown.value].text : "")
                     + " {" + string.Join(" | ", dropdown.options.Select(o => o.text)) + "}" + (dropdown.interactable ? "" : " (disabled)"));
             else if (text != null && text.enabled && Plain(text.text).Length > 0
                      && (parent == null || (parent.GetComponent<Toggle>() == null && parent.GetComponent<Dropdown>() == null)))
-                output.WriteLine((go.name == "Text" || go.name == "Label" ? parent.gameObject.name : go.name) + ": " + Plain(text.text));
+                output.WriteLine(PathOf(go.name == "Text" || go.name == "Label" ? parent : go.transform) + ": " + Plain(text.text));
         }
+        foreach (var logo in GameObject.FindGameObjectsWithTag("TitleLogoCard"))
+            output.WriteLine("logo " + logo.GetComponent<Image>().sprite.name + " rotation " + logo.transform.eulerAngles);
         var cards = Cards();
         for (int i = 0; i < cards.Length; i++)
         {

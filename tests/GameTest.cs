@@ -52,7 +52,14 @@ public abstract class GameTest : IDisposable
         return output.ToString();
     }
 
-    protected static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+    /// <summary>A component of an active object, by name or path (as the host finds it).</summary>
+    protected static T Get<T>(string name)
+    {
+        var parts = name.Split(new[] { '/' }, 2);
+        var go = GameObject.Find(parts[0]);
+        if (parts.Length > 1) go = go.transform.Find(parts[1]).gameObject;
+        return go.GetComponent<T>();
+    }
     protected static string TextOf(string name) { return Get<Text>(name).text; }
     protected static GameManager Game { get { return Get<GameManager>("GameManager"); } }
 
