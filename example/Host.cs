@@ -159,6 +159,9 @@ public class Host
             if (!go.activeInHierarchy || OnCard(go.transform)) continue;
             var parent = go.transform.parent;
             var text = go.GetComponent<Text>();
+            var image = go.GetComponent<Image>();
+            if (image != null && image.enabled && image.sprite != null)
+                output.WriteLine("image " + PathOf(go.transform) + ": " + image.sprite.name);
             var toggle = go.GetComponent<Toggle>();
             var dropdown = go.GetComponent<Dropdown>();
             if (toggle != null)
