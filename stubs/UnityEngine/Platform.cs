@@ -260,13 +260,14 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Only file:// URLs, read at once; an audio file gives a clip named after it.</summary>
+    /// <summary>Only file:// URLs, found at once; an audio file gives a clip named after it.</summary>
     public class WWW : IDisposable
     {
         readonly string path;
         public WWW(string url)
         {
-            path = new Uri(url).LocalPath;
+            // "file:///" + an absolute path gives four slashes on Unix, as Unity accepts.
+            path = Path.GetFullPath(url.Substring("file://".Length));
             if (!File.Exists(path)) throw new FileNotFoundException(path);
         }
         public bool isDone { get { return true; } }
