@@ -78,7 +78,9 @@ public class Host
     static void Click(GameObject go)
     {
         var button = go.GetComponent<Button>();
+        var toggle = go.GetComponent<Toggle>();
         if (button != null) { CheckInteractable(button, go.name); button.onClick.Invoke(); }
+        if (toggle != null) { CheckInteractable(toggle, go.name); toggle.isOn = !toggle.isOn; }
         Engine.Frame(clicked: true);
     }
 

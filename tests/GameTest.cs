@@ -14,7 +14,7 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
-    protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "molesmatchup-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "memorycards-test-" + Guid.NewGuid().ToString("N"));
     protected readonly StringWriter output = new StringWriter();
     protected readonly Host host;
 

@@ -18,7 +18,11 @@ namespace UnityEngine
         /// <summary>Settable so that the host and the tests can point it at a folder of their own.</summary>
         public static string persistentDataPath
         {
-            get { return persistent ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "memorycards"); }
+            get
+            {
+                if (persistent == null) persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "memorycards");
+                return persistent;
+            }
             set { persistent = value; Directory.CreateDirectory(value); PlayerPrefs.Reload(); }
         }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
