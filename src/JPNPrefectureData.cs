@@ -39,7 +39,7 @@ public class JPNPrefectureData : ACardData
     public double LandArea { get; set; }
 
     /// <summary>
-    /// 人口 (2017-01-01)
+    /// 人口 (2020年国勢調査)
     /// </summary>
     public int Population { get; set; }
 
@@ -51,7 +51,7 @@ public class JPNPrefectureData : ACardData
     public string Region_HGN { get; set; }
 
     /// <summary>
-    /// 市区町の数 (2017-01-01)
+    /// 市区町村の数 (東京23区を含む)
     /// </summary>
     public int NumberOfMunicipalities { get; set; }
 

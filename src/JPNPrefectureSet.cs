@@ -146,7 +146,7 @@ public class JPNPrefectureSet : ACardSet
                 break;
         }
 
-        go.transform.Find("_landarea").GetComponent<Text>().text = ((JPNPrefectureData)cardData).LandArea.ToString() + "㎡"; 
+        go.transform.Find("_landarea").GetComponent<Text>().text = ((JPNPrefectureData)cardData).LandArea.ToString() + "㎢"; 
         go.transform.Find("_population").GetComponent<Text>().text = ((JPNPrefectureData)cardData).Population.ToString();
         go.transform.Find("_municipalities").GetComponent<Text>().text = ((JPNPrefectureData)cardData).NumberOfMunicipalities.ToString();
 

@@ -288,7 +288,7 @@ public class NationalFlagSet : ACardSet
         }
 
         go.transform.Find("_kanjiname").GetComponent<Text>().text = ((NationalFlagData)cardData).Kanji;
-        go.transform.Find("_landarea").GetComponent<Text>().text = ((NationalFlagData)cardData).LandArea + "㎡";
+        go.transform.Find("_landarea").GetComponent<Text>().text = ((NationalFlagData)cardData).LandArea + "㎢";
         go.transform.Find("_population").GetComponent<Text>().text = ((NationalFlagData)cardData).Population;
         go.transform.Find("_surveyyear").GetComponent<Text>().text = "(" + ((NationalFlagData)cardData).SurveyYear + ")";
 

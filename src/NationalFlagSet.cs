@@ -52,7 +52,7 @@ public class NationalFlagData : ACardData
                         "\n\n" + "[[Capital]]</size>";
         DetailText = "\n\n" +
                     "<Size=[[miniFontSize]]>" + Kanji + 
-                    "\n" + LandArea + "㎡" +
+                    "\n" + LandArea + "㎢" +
                     "\n" + Population +
                     "\n(" + SurveyYear + ")</size>";
         AddInfoText = "<size=[[mainFontSize]]>[[AddInfo]]</size>";

@@ -83,6 +83,7 @@ public class GameScreenTests : GameTest
         var screen = Show();
         var flag = (NationalFlagData)set[0].CardData;
         Assert.Contains("DetailDisplay/_countryname: " + flag.Japanese, screen);
+        Assert.Contains("DetailDisplay/_landarea: " + flag.LandArea + "㎢", screen);
         Assert.Contains("image DetailDisplay/_flag: " + flag.FilePath, screen);
         Assert.Contains(flag.FilePath, screen.Split('\n').First(l => l.Contains(" faceup ")));
 
