@@ -33,9 +33,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            if (original is GameObject go) return Cloner.Clone(go);
-            if (original is Component c) return Cloner.Clone(c.gameObject).GetComponent(c.GetType());
-            return original;
+            return Cloner.Clone((GameObject)original);
         }
 
         public static void Destroy(Object obj)
@@ -56,8 +54,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -179,7 +175,7 @@ namespace UnityEngine
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
-        public Vector3 localScale = Vector3.one;
+        public Vector3 localScale = new Vector3(1, 1, 1);
         public Vector3 localEulerAngles;
 
         public Transform parent

@@ -45,7 +45,7 @@ namespace UnityEngine.EventSystems
 {
     public class BaseEventData { }
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop }
+    public enum EventTriggerType { PointerDown, PointerUp, PointerClick, Drop }
 
     public class EventTrigger : MonoBehaviour
     {
@@ -95,10 +95,8 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
         public bool preserveAspect;
-        public Type type;
     }
 
     public class Outline : Behaviour
