@@ -39,8 +39,8 @@ public class Host
             {
                 case "show": Show(); break;
                 case "click": Click(Find(words[1])); break;
-                case "select": Select(Find(words[1]).GetComponent<Dropdown>(), int.Parse(words[2])); break;
-                case "toggle": Toggle(Find(words[1]).GetComponent<Toggle>()); break;
+                case "select": Select(Find(words[1]), int.Parse(words[2])); break;
+                case "toggle": Toggle(Find(words[1])); break;
                 case "tap": Tap(int.Parse(words[1])); break;
                 case "drag": Drag(float.Parse(words[1]), float.Parse(words[2])); break;
                 case "wait": Engine.Run(float.Parse(words[1])); break;
@@ -84,17 +84,19 @@ public class Host
         Engine.Frame(clicked: true);
     }
 
-    static void Select(Dropdown dropdown, int index)
+    static void Select(GameObject go, int index)
     {
-        CheckInteractable(dropdown, "dropdown");
+        var dropdown = go.GetComponent<Dropdown>();
+        CheckInteractable(dropdown, go.name);
         if (index < 0 || index >= dropdown.options.Count) throw new HostError("no option " + index);
         dropdown.value = index;
         Engine.Frame();
     }
 
-    static void Toggle(Toggle toggle)
+    static void Toggle(GameObject go)
     {
-        CheckInteractable(toggle, "toggle");
+        var toggle = go.GetComponent<Toggle>();
+        CheckInteractable(toggle, go.name);
         toggle.isOn = !toggle.isOn;
         Engine.Frame(clicked: true);
     }
