@@ -43,8 +43,6 @@ namespace DG.Tweening
             completed = true;
             if (onComplete != null) Engine.Guard(() => onComplete());
         }
-
-        public void Kill() { killed = true; }
     }
 
     public class Tweener : Tween
@@ -111,20 +109,14 @@ namespace DG.Tweening
     public static class DOTween
     {
         internal static readonly List<Tween> active = new List<Tween>();
-        static bool hooked;
-
         internal static T Add<T>(T t) where T : Tween
         {
-            if (!hooked)
-            {
-                hooked = true;
-                Engine.OnFrame(Update);
-            }
             active.Add(t);
             return t;
         }
 
-        static void Update()
+        /// <summary>The engine's frame loop advances the tweens after Update and FixedUpdate.</summary>
+        internal static void Update()
         {
             foreach (var t in active.ToArray())
                 if (active.Contains(t) && t.Advance(Time.deltaTime)) active.Remove(t);

@@ -32,7 +32,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
-        internal static readonly List<Action> frameHooks = new List<Action>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static string pendingScene;
 
@@ -86,9 +85,6 @@ namespace UnityEngine
             Input.Clear();
         }
 
-        /// <summary>Runs an action each frame after Update and FixedUpdate (the tweens use it).</summary>
-        public static void OnFrame(Action action) { frameHooks.Add(action); }
-
         internal static void Awake(MonoBehaviour mb)
         {
             Call(mb, "Awake");
@@ -108,7 +104,7 @@ namespace UnityEngine
             foreach (var name in new[] { "Update", "FixedUpdate" })
                 foreach (var mb in Behaviours())
                     if (mb.started && Live(mb)) Call(mb, name);
-            foreach (var hook in frameHooks.ToArray()) Guard(hook);
+            DG.Tweening.DOTween.Update();
             RunCoroutines();
             Event.current.type = clicked ? EventType.MouseDown : EventType.Repaint;
             foreach (var mb in Behaviours())
