@@ -150,9 +150,15 @@ public class Host
             var text = t.GetChild(i).GetComponent<Text>();
             var image = t.GetChild(i).GetComponent<Image>();
             if (text != null && text.enabled && Plain(text.text).Length > 0) faces.Add(Plain(text.text));
-            if (image != null && image.enabled && image.sprite != null) faces.Add(image.sprite.name);
+            if (image != null && image.enabled && image.sprite != null) faces.Add(SpriteName(image.sprite));
             CardTexts(t.GetChild(i), faces);
         }
+    }
+
+    /// <summary>A picture's name; one the game made from a user file also gives its size.</summary>
+    static string SpriteName(Sprite sprite)
+    {
+        return sprite.texture == null ? sprite.name : sprite.name + " " + sprite.texture.width + "x" + sprite.texture.height;
     }
 
     void Show()
@@ -165,7 +171,7 @@ public class Host
             var text = go.GetComponent<Text>();
             var image = go.GetComponent<Image>();
             if (image != null && image.enabled && image.sprite != null)
-                output.WriteLine("image " + PathOf(go.transform) + ": " + image.sprite.name);
+                output.WriteLine("image " + PathOf(go.transform) + ": " + SpriteName(image.sprite));
             var toggle = go.GetComponent<Toggle>();
             var dropdown = go.GetComponent<Dropdown>();
             if (toggle != null)
@@ -175,7 +181,8 @@ public class Host
                     + " {" + string.Join(" | ", dropdown.options.Select(o => o.text)) + "}" + (dropdown.interactable ? "" : " (disabled)"));
             else if (text != null && text.enabled && Plain(text.text).Length > 0
                      && (parent == null || (parent.GetComponent<Toggle>() == null && parent.GetComponent<Dropdown>() == null)))
-                output.WriteLine(PathOf(go.name == "Text" || go.name == "Label" ? parent : go.transform) + ": " + Plain(text.text));
+                output.WriteLine(PathOf(go.name == "Text" || go.name == "Label" ? parent : go.transform) + ": " + Plain(text.text)
+                    + (text.color.Equals(Color.white) ? "" : " (" + text.color.r + ", " + text.color.g + ", " + text.color.b + ")"));
         }
         foreach (var logo in GameObject.FindGameObjectsWithTag("TitleLogoCard"))
             output.WriteLine("logo " + logo.GetComponent<Image>().sprite.name + " rotation " + logo.transform.eulerAngles);
@@ -187,7 +194,15 @@ public class Host
             var faces = new List<string>();
             CardTexts(cards[i].transform, faces);
             output.WriteLine("card " + i + " " + (info == null ? "?" : info.Status + (info.isDummy ? " dummy" : ""))
-                + " " + (image.enabled && image.sprite != null ? image.sprite.name : "-") + " " + string.Join(" | ", faces));
+                + " " + (image.enabled && image.sprite != null ? SpriteName(image.sprite) : "-") + " " + string.Join(" | ", faces)
+                + " at (" + cards[i].transform.localPosition.x + ", " + cards[i].transform.localPosition.y + ")");
+        }
+        if (Camera.main != null) output.WriteLine("camera " + Camera.main.transform.position);
+        foreach (var go in Engine.SceneObjects)
+        {
+            var music = go.GetComponent<AudioSource>();
+            if (music != null && music.loop && music.clip != null)
+                output.WriteLine("music " + music.clip.name + (music.isPlaying ? " playing" : " stopped"));
         }
         var sounds = AudioSource.Played.Skip(soundsShown).ToList();
         soundsShown = AudioSource.Played.Count;

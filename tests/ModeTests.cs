@@ -80,7 +80,7 @@ public class ModeTests : GameTest
     public void CompletelyVisibleCardsScoreAHundredthAndShowFaces()
     {
         StartGame("select CardSetKindDropdown 3", "click DetailSettingButton", "toggle CompletelyVisibleToggle");
-        Assert.All(Show().Split('\n').Where(l => l.StartsWith("card ")), l => Assert.Matches(" [A-Z]$", l));
+        Assert.All(Show().Split('\n').Where(l => l.StartsWith("card ")), l => Assert.Matches(" [A-Z] at ", l));
         Tap(MatchingSet());
         Assert.InRange(Game.score, 1, 50);
         Assert.EndsWith("_V", CurrentSetting.currentGameMode);
