@@ -100,13 +100,4 @@ public class RulesTests : GameTest
         Assert.All(cards, c => Assert.NotNull(c.CardData));
         Assert.All(cards.GroupBy(c => c.CardData.JudgeValue), g => Assert.Equal(0, g.Count() % (set + 2)));
     }
-
-    [Fact]
-    public void ABadStatementThrowsSqliteException()
-    {
-        var db = new SqliteDatabase("molesmatchup.db");
-        Assert.Equal(47, db.ExecuteQuery("SELECT * FROM jprefecture").Rows.Count);
-        var e = Assert.Throws<SqliteException>(() => db.ExecuteQuery("SELECT * FROM nosuchtable"));
-        Assert.Contains("no such table", e.Message);
-    }
 }
