@@ -352,8 +352,8 @@ public abstract class ACardSet : ICardSet {
 		System.Random rnd = new System.Random();
 
         while (index < maxNeededNumber) {
-            //インデックスは1から
-            generatedNo = rnd.Next(1, maxDataSetNumber);
+            //インデックスは0から
+            generatedNo = rnd.Next(0, maxDataSetNumber);
             if (!cardSet.Contains(generatedNo)) {
                 cardSet.Add(generatedNo);
                 index++;

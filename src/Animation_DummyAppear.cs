@@ -37,7 +37,7 @@ public class Animation_DummyAppear : ACardAnimation
 
             // Rotating to 90 degrees on Y turns the card edge-on, so the image swap in
             // FinishAnimation happens while the card shows no face.
-            cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.rotation.x, 90, cardInfo.transform.rotation.z), 0.2f)
+            cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.eulerAngles.x, 90, cardInfo.transform.eulerAngles.z), 0.2f)
                 .OnComplete(() => { FinishAnimation(cardInfo); });
         }
     }
@@ -52,7 +52,7 @@ public class Animation_DummyAppear : ACardAnimation
         // Set a loaded image into cardInfo.gameObject.                                                         
         cardManager.cardSet.DoFacingDownAnimation(cardInfo);
 
-        cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.rotation.x, 0, cardInfo.transform.rotation.z), 0.1f);
+        cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.eulerAngles.x, 0, cardInfo.transform.eulerAngles.z), 0.1f);
 
         // The flags and the facedown status are set as soon as the 0.1-second return rotation
         // starts, not when it ends.

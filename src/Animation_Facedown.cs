@@ -19,7 +19,7 @@ public class Animation_Facedown : ACardAnimation
         {
             cardInfo.Status = CardStatus.facingdownAnim;
 
-            cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.rotation.x, 90, cardInfo.transform.rotation.z), 0.1f)
+            cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.eulerAngles.x, 90, cardInfo.transform.eulerAngles.z), 0.1f)
                 .OnComplete(() => { CardFacingDownAnim(cardInfo); });
         }
     }
@@ -37,7 +37,7 @@ public class Animation_Facedown : ACardAnimation
         cardManager.cardSet.DoFacingDownAnimation(cardInfo);
 
         // 二つ目のanimationはこちらが先にactiveになりBackではなく、catなどの物像が表示されてしまう。
-        cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.rotation.x, 0, cardInfo.transform.rotation.z), 0.1f)
+        cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.eulerAngles.x, 0, cardInfo.transform.eulerAngles.z), 0.1f)
             .OnComplete(() => { FinishAnimation(cardInfo); });
     }
 

@@ -22,7 +22,7 @@ public class Animation_Faceup : ACardAnimation
         cardInfo.Status = CardStatus.facingupAnim;
 
         // Stops at 89 rather than 90 degrees on Y before the image swap.
-        cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.rotation.x, 89, cardInfo.transform.rotation.z), 0.2f)
+        cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.eulerAngles.x, 89, cardInfo.transform.eulerAngles.z), 0.2f)
             .OnComplete(() => { CardFacingupAnim(cardInfo); });
     }
 
@@ -30,7 +30,7 @@ public class Animation_Faceup : ACardAnimation
     {                      
         cardManager.cardSet.DoFacingupAnimation(cardInfo);
 
-        cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.rotation.x, 0, cardInfo.transform.rotation.z), 0.2f)
+        cardInfo.GetComponent<RectTransform>().DORotate(new Vector3(cardInfo.transform.eulerAngles.x, 0, cardInfo.transform.eulerAngles.z), 0.2f)
             .OnComplete(() => { FinishAnimation(cardInfo); });
     }
 

@@ -86,8 +86,9 @@ public static class AppUtil
 			{
 				Vector3 mousePosition = Input.mousePosition;
 				// Movement is measured against PreviousPosition, which GetTouchPosition also sets;
-				// calling GetTouchPosition first in the same frame makes this delta zero.
-				Vector3 delta = mousePosition - PreviousPosition;
+				// calling GetTouchPosition first in the same frame makes this delta zero. A new press
+				// starts with no movement.
+				Vector3 delta = (info == TouchInfo.Began) ? Vector3.zero : mousePosition - PreviousPosition;
 				PreviousPosition = mousePosition;
 				return(delta);
 			}

@@ -310,6 +310,7 @@ public class CardManager : MonoBehaviour
                     }
                     else
                     {
+                        isStopDisapperProcess = true;
                         this.isWaitDisapper = true;
                     }
 

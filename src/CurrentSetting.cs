@@ -1,7 +1,7 @@
 /*
  * Holds the chosen game settings as shared static state and reloads them from PlayerPrefs in
- * Initialize. Initialize reads the card count index, the game kind and that kind's saved contents
- * index, and recasts the contents for the kind and set size. It then reads the set size and
+ * Initialize. Initialize reads the card count index, the game kind, the set size and that kind's
+ * saved contents index, and recasts the contents for the kind and set size. It then reads the
  * difficulty and joins a mode key from all of them. Boolean options are stored as integers where
  * -1 means on; any other value, including the default 0 returned for a missing key, means off.
  */
@@ -110,6 +110,8 @@ public static class CurrentSetting
         cardSetNumber = PlayerPrefs.GetInt( "cardSetNumber", 0 );
         // ゲームの種類
         cardSetKind = (CardSetKind)PlayerPrefs.GetInt( "cardSetKind", (int)CardSetKind.TrumpCard );
+        // カードのセット
+        aSetOfCard = (ASetOfCard)PlayerPrefs.GetInt( "asetofcard", 0 );
         // カードの種類
         int currentOption = 0;
         // Each game kind keeps its own saved contents index under a separate key, so switching
@@ -243,8 +245,6 @@ public static class CurrentSetting
                 break;
             }
         }
-        // カードのセット
-        aSetOfCard = (ASetOfCard)PlayerPrefs.GetInt( "asetofcard", 0 );
         // 難易度
         difficulty = (Difficulty)PlayerPrefs.GetInt( "gamedifficulty", 0 );
 
@@ -384,6 +384,10 @@ public static class CurrentSetting
             currentGameMode += "_DR";
             break;
         }
+        // 表面個別判定
+        isBackFaceClassify = PlayerPrefs.GetInt( "backFaceClassify" ) == -1 ? true : false; 
+        // 裏面同士の絵柄も同じ
+        isCompletelyVisible = PlayerPrefs.GetInt( "marumie" ) == -1 ? true : false; 
         if( isBackFaceClassify )
         {
             currentGameMode += "_C";
@@ -401,8 +405,6 @@ public static class CurrentSetting
         isAutoDisappear = PlayerPrefs.GetInt( "autoDisappear" ) == -1 ? true : false; 
         // カード&画像詳細表示
         isDetailDisplay = PlayerPrefs.GetInt( "detailDisplay" ) == -1 ? true : false; 
-        // 表面個別判定
-        isBackFaceClassify = PlayerPrefs.GetInt( "backFaceClassify" ) == -1 ? true : false; 
         // 画像付
         isWithImages = PlayerPrefs.GetInt( "withimages" ) == -1 ? true : false; 
         // 画像カードのみ
@@ -411,8 +413,6 @@ public static class CurrentSetting
         isUseAbbreviationName = PlayerPrefs.GetInt( "abbreviation" ) == -1 ? true : false; 
         // デバッグ
         isDebug = PlayerPrefs.GetInt( "debug" ) == -1 ? true : false; 
-        // 裏面同士の絵柄も同じ
-        isCompletelyVisible = PlayerPrefs.GetInt( "marumie" ) == -1 ? true : false; 
         // 表面でソートする
         isAutoFacedown = PlayerPrefs.GetInt( "autofacedown" ) == -1 ? true : false; 
         // 外部ファイルを使用する

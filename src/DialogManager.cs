@@ -405,8 +405,8 @@ public class DialogManager : MonoBehaviour
                 ResultDialog.transform.Find("BG_Time").gameObject.SetActive(true);
                 ResultDialog.transform.Find("BG_TimeDisplay").gameObject.SetActive(true);
                 ResultDialog.transform.Find("Lbl_PlayTimeDisplay").gameObject.SetActive(true);
-                ResultDialog.transform.Find("Lbl_PlayTime").gameObject.GetComponent<Text>().color = new Color(0f, 250f, 50f, 255f);
-                ResultDialog.transform.Find("Lbl_PlayTimeDisplay").gameObject.GetComponent<Text>().color = new Color(0f, 250f, 50f, 255f);
+                ResultDialog.transform.Find("Lbl_PlayTime").gameObject.GetComponent<Text>().color = new Color32(0, 250, 50, 255);
+                ResultDialog.transform.Find("Lbl_PlayTimeDisplay").gameObject.GetComponent<Text>().color = new Color32(0, 250, 50, 255);
                 if (timeBonus < 0)
                 {
                     ResultDialog.transform.Find("BG_Time").gameObject.GetComponentInChildren<Text>().text = timePenaltyText;
@@ -445,8 +445,8 @@ public class DialogManager : MonoBehaviour
                     ResultDialog.transform.Find("Lbl_FlippedTimesDisplay").gameObject.SetActive(true);
                     ResultDialog.transform.Find("Lbl_PlayTime").gameObject.GetComponent<Text>().color = Color.white;
                     ResultDialog.transform.Find("Lbl_PlayTimeDisplay").gameObject.GetComponent<Text>().color = Color.white;
-                    ResultDialog.transform.Find("Lbl_FlippedTimes").gameObject.GetComponent<Text>().color = new Color(0f, 250f, 50f, 255f);
-                    ResultDialog.transform.Find("Lbl_FlippedTimesDisplay").gameObject.GetComponent<Text>().color = new Color(0f, 250f, 50f, 255f);
+                    ResultDialog.transform.Find("Lbl_FlippedTimes").gameObject.GetComponent<Text>().color = new Color32(0, 250, 50, 255);
+                    ResultDialog.transform.Find("Lbl_FlippedTimesDisplay").gameObject.GetComponent<Text>().color = new Color32(0, 250, 50, 255);
                     if (flippedTimesBonus < 0)
                     {
                         ResultDialog.transform.Find("BG_Times").gameObject.GetComponentInChildren<Text>().text = timesPenaltyText;
@@ -480,8 +480,8 @@ public class DialogManager : MonoBehaviour
                     ResultDialog.transform.Find("Lbl_FlippedTimesDisplay").gameObject.SetActive(true);
                     ResultDialog.transform.Find("Lbl_PlayTime").gameObject.GetComponent<Text>().color = Color.white;
                     ResultDialog.transform.Find("Lbl_PlayTimeDisplay").gameObject.GetComponent<Text>().color = Color.white;
-                    ResultDialog.transform.Find("Lbl_FlippedTimes").gameObject.GetComponent<Text>().color = new Color(0f, 250f, 50f, 255f);
-                    ResultDialog.transform.Find("Lbl_FlippedTimesDisplay").gameObject.GetComponent<Text>().color = new Color(0f, 250f, 50f, 255f);
+                    ResultDialog.transform.Find("Lbl_FlippedTimes").gameObject.GetComponent<Text>().color = new Color32(0, 250, 50, 255);
+                    ResultDialog.transform.Find("Lbl_FlippedTimesDisplay").gameObject.GetComponent<Text>().color = new Color32(0, 250, 50, 255);
                     if (flippedTimesBonus < 0)
                     {
                         ResultDialog.transform.Find("BG_Times").gameObject.GetComponentInChildren<Text>().text = timesPenaltyText;

@@ -651,7 +651,7 @@ public class JPNPrefectureSet : ACardSet
     {
         Image image = cardInfo.gameObject.GetComponent<Image>();
         Text text = null;
-        if (!CurrentSetting.isImageOnly)
+        if (!CurrentSetting.isWithImages || !CurrentSetting.isImageOnly)
         {
             text = cardInfo.gameObject.transform.Find("cardText").gameObject.GetComponent<Text>();
         }

@@ -1136,7 +1136,7 @@ public class NationalFlagSet : ACardSet
         {
             flagImage = cardInfo.gameObject.transform.Find("cardImage").gameObject.GetComponent<Image>();
         }
-        if (!CurrentSetting.isImageOnly) {
+        if (!CurrentSetting.isWithImages || !CurrentSetting.isImageOnly) {
             flagText = cardInfo.gameObject.transform.Find("cardText").gameObject.GetComponent<Text>();
         }
 

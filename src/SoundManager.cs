@@ -63,7 +63,7 @@ public class SoundManager : MonoBehaviour {
                     GetComponent<AudioSource>().PlayOneShot(wrongSE);
                     break;
                 case SoundClip.DisappearSE:
-                    GetComponent<AudioSource>().PlayOneShot(bingoSE);
+                    GetComponent<AudioSource>().PlayOneShot(disappearSE);
                     break;
                 case SoundClip.CountupSE:
                     GetComponent<AudioSource>().PlayOneShot(countUpSE);

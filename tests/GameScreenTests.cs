@@ -95,4 +95,16 @@ public class GameScreenTests : GameTest
         Assert.True(set[0] == null);
         Assert.DoesNotContain("addInfoText", Show());
     }
+
+    [Theory]
+    [InlineData(1)]
+    [InlineData(6)]
+    public void AMatchVanishesWhenImagesOnlyStaysOnWithImagesOff(int kind)
+    {
+        StartGame("select CardSetKindDropdown 1", "click DetailSettingButton", "toggle ImageOnlyToggle", "toggle WithImagesToggle",
+            "select CardSetKindDropdown " + kind);
+        var set = MatchingSet();
+        Tap(set);
+        Assert.All(set, c => Assert.True(c == null));
+    }
 }

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -11,11 +12,15 @@ public class RulesTests : GameTest
     [InlineData(0, 1, 0, 7, "N_24_2_EH_N")]
     [InlineData(2, 5, 2, 3, "J_48_4_DR")]
     [InlineData(0, 1, 1, 4, "N_24_3_JEH_N")]
+    [InlineData(0, 2, 1, 1, "K_24_3_KK_N_C_V")]
     public void SavedSettingsGiveTheCardCountContentsAndModeKey(int number, int kind, int set, int contents, string key)
     {
         Saved(("cardSetNumber", number), ("cardSetKind", kind), ("asetofcard", set), ("cardSetContents_kana", contents),
-            ("cardSetContents_nationalflag_2", contents), ("cardSetContents_nationalflag_3", contents), ("gamedifficulty", key.EndsWith("_DR") ? 3 : 0));
-        CurrentSetting.aSetOfCard = (ASetOfCard)set;
+            ("cardSetContents_nationalflag_2", contents), ("cardSetContents_nationalflag_3", contents), ("gamedifficulty", key.EndsWith("_DR") ? 3 : 0),
+            ("backFaceClassify", key.Contains("_C") ? -1 : 0), ("marumie", key.EndsWith("_V") ? -1 : 0));
+        // as an earlier game left them
+        CurrentSetting.aSetOfCard = ASetOfCard.TwoCards;
+        CurrentSetting.isBackFaceClassify = CurrentSetting.isCompletelyVisible = false;
         CurrentSetting.Initialize();
         Assert.Equal(24 + 12 * number, CurrentSetting.cardSetNumber);
         Assert.Equal(key, CurrentSetting.currentGameMode);
@@ -59,6 +64,19 @@ public class RulesTests : GameTest
         CurrentSetting.isCompletelyVisible = true;
         Assert.Equal(1, set.CalculatePoints(Card(1), Card(1)));
         CurrentSetting.isCompletelyVisible = false;
+    }
+
+    [Fact]
+    public void EveryRowOfTheDataCanBeDealt()
+    {
+        Saved(("cardSetKind", 3));
+        Scenes.Register();
+        Engine.LoadScene(Scenes.Game);
+        Engine.Frame();
+        var set = Get<CardManager>("CanvasBack").cardSet;
+        var dealt = Task.Run(() => set.GenerateCardSetNumber(26, 26));
+        Assert.True(dealt.Wait(5000), "dealing all 26 letters never ends");
+        Assert.Equal(Enumerable.Range(0, 26), dealt.Result.OrderBy(n => n));
     }
 
     [Fact]
