@@ -67,7 +67,7 @@ public class RulesTests : GameTest
     }
 
     [Fact]
-    public void EveryRowOfTheDataCanBeDealt()
+    public async Task EveryRowOfTheDataCanBeDealt()
     {
         Saved(("cardSetKind", 3));
         Scenes.Register();
@@ -75,8 +75,8 @@ public class RulesTests : GameTest
         Engine.Frame();
         var set = Get<CardManager>("CanvasBack").cardSet;
         var dealt = Task.Run(() => set.GenerateCardSetNumber(26, 26));
-        Assert.True(dealt.Wait(5000), "dealing all 26 letters never ends");
-        Assert.Equal(Enumerable.Range(0, 26), dealt.Result.OrderBy(n => n));
+        Assert.Same(dealt, await Task.WhenAny(dealt, Task.Delay(5000)));
+        Assert.Equal(Enumerable.Range(0, 26), (await dealt).OrderBy(n => n));
     }
 
     [Fact]
