@@ -109,7 +109,6 @@ public class RulesTests : GameTest
     public void EveryKindLaysOutEachCountInFullSets(int kind, int number, int set)
     {
         Saved(("cardSetKind", kind), ("cardSetNumber", number), ("asetofcard", set));
-        CurrentSetting.aSetOfCard = (ASetOfCard)set;
         Scenes.Register();
         Engine.LoadScene(Scenes.Game);
         Engine.Frame();
