@@ -51,23 +51,23 @@ public class AtomicSymbolSet : ACardSet
 
     public override void SetDetailDisplay(GameObject go)
     {
-        SetupCardFrameComponents(go.transform, "_main", new Color32(127, 255, 127, 255), new Color32((byte)0, (byte)0, (byte)0, byte.MaxValue), TextAnchor.UpperCenter, VerticalWrapMode.Overflow);
-        SetupCardFrameComponents(go.transform, "_leftdown", null, new Color32((byte)0, (byte)0, (byte)0, byte.MaxValue), TextAnchor.MiddleCenter);
-        SetupCardFrameComponents(go.transform, "_rightdown", new Color32(127, 191, 255, 255), new Color32((byte)0, (byte)0, (byte)0, byte.MaxValue), TextAnchor.MiddleCenter);
+        SetupCardFrameComponents(go.transform, "_main", new Color32(127, 255, 127, 255), new Color32(0, 0, 0, 255), TextAnchor.UpperCenter, VerticalWrapMode.Overflow);
+        SetupCardFrameComponents(go.transform, "_leftdown", null, new Color32(0, 0, 0, 255), TextAnchor.MiddleCenter);
+        SetupCardFrameComponents(go.transform, "_rightdown", new Color32(127, 191, 255, 255), new Color32(0, 0, 0, 255), TextAnchor.MiddleCenter);
 
-        SetupCardFrameComponents(go.transform, "_number", new Color32(255, 140, 0, 255), new Color32((byte)0, (byte)0, (byte)0, byte.MaxValue), TextAnchor.MiddleCenter, VerticalWrapMode.Overflow);
-        SetupCardFrameComponents(go.transform, "_weight", new Color32(127, 191, 255, 255), new Color32((byte)0, (byte)0, (byte)0, byte.MaxValue), TextAnchor.MiddleCenter);
-        SetupCardFrameComponents(go.transform, "_symbol", new Color32(255, 140, 0, 255), new Color32((byte)0, (byte)0, (byte)0, byte.MaxValue), TextAnchor.MiddleCenter, VerticalWrapMode.Overflow);
+        SetupCardFrameComponents(go.transform, "_number", new Color32(255, 140, 0, 255), new Color32(0, 0, 0, 255), TextAnchor.MiddleCenter, VerticalWrapMode.Overflow);
+        SetupCardFrameComponents(go.transform, "_weight", new Color32(127, 191, 255, 255), new Color32(0, 0, 0, 255), TextAnchor.MiddleCenter);
+        SetupCardFrameComponents(go.transform, "_symbol", new Color32(255, 140, 0, 255), new Color32(0, 0, 0, 255), TextAnchor.MiddleCenter, VerticalWrapMode.Overflow);
 
         //main
         SetTextComponentSize(go.transform.Find("_main").GetComponent<Text>(),
                                                 80, 948, 92, 0, -78, new Color32(0, 104, 183, 255));
         //leftdown
         SetTextComponentSize(go.transform.Find("_leftdown").GetComponent<Text>(),
-                                                40, 948, 50, 0, -149, new Color32((byte)0, (byte)0, (byte)0, byte.MaxValue));
+                                                40, 948, 50, 0, -149, new Color32(0, 0, 0, 255));
         //rightdown
         SetTextComponentSize(go.transform.Find("_rightdown").GetComponent<Text>(),
-                                                40, 948, 50, 0, -199, new Color32((byte)0, (byte)0, (byte)0, byte.MaxValue));
+                                                40, 948, 50, 0, -199, new Color32(0, 0, 0, 255));
         //number
         SetTextComponentSize(go.transform.Find("_number").GetComponent<Text>(),
                                                 70, 180, 80, -225, 40, new Color32(127, 191, 255, 255));

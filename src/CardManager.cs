@@ -231,7 +231,7 @@ public class CardManager : MonoBehaviour
             using (BinaryReader binaryReader = new BinaryReader(fileStream))
             {
                 byte[] bytes = binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
-                Texture2D texture = new Texture2D((int)100, (int)150);
+                Texture2D texture = new Texture2D(100, 150);
                 texture.LoadImage(bytes);
                 return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
             }

@@ -120,7 +120,7 @@ public static class CurrentSetting
         switch( cardSetKind )
         {
         case CardSetKind.TrumpCard:
-            currentOption = PlayerPrefs.GetInt( "cardSetContents_trumpcard", (int)0);
+            currentOption = PlayerPrefs.GetInt( "cardSetContents_trumpcard", 0);
             break;
         case CardSetKind.NationalFlag:
             // National flags also keep a separate contents choice for each set size. TwoCards and
@@ -128,31 +128,31 @@ public static class CurrentSetting
             switch( aSetOfCard )
             {
             case ASetOfCard.ThreeCards:
-                currentOption = PlayerPrefs.GetInt( "cardSetContents_nationalflag_3", (int)0 );
+                currentOption = PlayerPrefs.GetInt( "cardSetContents_nationalflag_3", 0 );
                 break;
             case ASetOfCard.FourCards:
-                currentOption = PlayerPrefs.GetInt( "cardSetContents_nationalflag_4", (int)0 );
+                currentOption = PlayerPrefs.GetInt( "cardSetContents_nationalflag_4", 0 );
                 break;
             case ASetOfCard.TwoCards:
             default:
-                currentOption = PlayerPrefs.GetInt( "cardSetContents_nationalflag_2", (int)0 );
+                currentOption = PlayerPrefs.GetInt( "cardSetContents_nationalflag_2", 0 );
                 break;
             }
             break;
         case CardSetKind.Kana:
-            currentOption = PlayerPrefs.GetInt( "cardSetContents_kana", (int)0);
+            currentOption = PlayerPrefs.GetInt( "cardSetContents_kana", 0);
             break;
         case CardSetKind.Alphabet:
-            currentOption = PlayerPrefs.GetInt( "cardSetContents_alphabet", (int)0);
+            currentOption = PlayerPrefs.GetInt( "cardSetContents_alphabet", 0);
             break;
         case CardSetKind.AtomicSymbol:
-            currentOption = PlayerPrefs.GetInt( "cardSetContents_atomicsymbol", (int)0);
+            currentOption = PlayerPrefs.GetInt( "cardSetContents_atomicsymbol", 0);
             break;
         case CardSetKind.Kanji:
-            currentOption = PlayerPrefs.GetInt( "cardSetContents_kanji", (int)0);
+            currentOption = PlayerPrefs.GetInt( "cardSetContents_kanji", 0);
             break;
         case CardSetKind.JPref:
-            currentOption = PlayerPrefs.GetInt( "cardSetContents_jpref", (int)0);
+            currentOption = PlayerPrefs.GetInt( "cardSetContents_jpref", 0);
             break;
         }
         // カードの種類(3枚組と4枚組は使わないので対策を行う)
@@ -191,28 +191,28 @@ public static class CurrentSetting
             // that range keeps its raw cast value.
             switch( (int)cardContents )
             {
-            case (int)(0):
+            case 0:
                 cardContents = CardContents.EA;
                 break;
-            case (int)(1):
+            case 1:
                 cardContents = CardContents.E1;
                 break;
-            case (int)(2):
+            case 2:
                 cardContents = CardContents.E2;
                 break;
-            case (int)(3):
+            case 3:
                 cardContents = CardContents.E3;
                 break;
-            case (int)(4):
+            case 4:
                 cardContents = CardContents.E4;
                 break;
-            case (int)(5):
+            case 5:
                 cardContents = CardContents.E5;
                 break;
-            case (int)(6):
+            case 6:
                 cardContents = CardContents.E6;
                 break;
-            case (int)(7):
+            case 7:
                 cardContents = CardContents.EZ;
                 break;
             }

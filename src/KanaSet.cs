@@ -104,7 +104,7 @@ public class KanaSet : ACardSet
             //for debug
             if(CurrentSetting.isDebug || CurrentSetting.isCompletelyVisible){
                 Cards[count].GetComponent<KanaInfo>().gameObject.GetComponent<Image>().sprite 
-                        = Resources.Load<Sprite>("Images/cards/blank") as Sprite;
+                        = Resources.Load<Sprite>("Images/cards/blank");
             }
             else
                 this.cardManager.SetCardBack(Cards[count].GetComponent<KanaInfo>());
@@ -260,12 +260,12 @@ public class KanaSet : ACardSet
 
     public override void DoFacingupAnimation(ACardInfo cardInfo){
         if(!cardInfo.isDummy){
-            cardInfo.gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/cards/blank") as Sprite;
+            cardInfo.gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/cards/blank");
             GameObject cardText = cardInfo.gameObject.transform.Find("cardText").gameObject;
             cardText.GetComponent<Text>().enabled = true;
         }
         else
-            cardInfo.gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/cards/x03") as Sprite;
+            cardInfo.gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/cards/x03");
 
         //for Debug
         if(CurrentSetting.isDebug || CurrentSetting.isCompletelyVisible){
