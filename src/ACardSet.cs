@@ -410,7 +410,6 @@ public abstract class ACardSet : ICardSet {
                 break;
 		}
 
-        if (isSamePhoto) return true;
-        return false;
+        return isSamePhoto;
     }
 }

@@ -2,8 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 
 public class AlphabetInfo : ACardInfo {
-    static TweenCallback bo;
-
     public AlphabetInfo () : base() { }
 
     public override void Initialize (ACardData cardData) {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using UnityEngine;
 using UnityEngine.UI;
-using static ACardAnimation;
 
 public class AtomicSymbolSet : ACardSet
 {

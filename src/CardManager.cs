@@ -381,18 +381,18 @@ public class CardManager : MonoBehaviour
 
                     gameObject.GetComponentInParent<Animation_Disappear>().StartAnimation(openedCard_01.GetComponent<ACardInfo>(), 0);
                     gameObject.GetComponentInParent<Animation_Disappear>().StartAnimation(openedCard_02.GetComponent<ACardInfo>(), 0);
-                    gameManager.GetComponent<GameManager>().MinusRestCards(2);
+                    gameManager.MinusRestCards(2);
 
                     if (CurrentSetting.aSetOfCard == ASetOfCard.ThreeCards)
                     {
                         gameObject.GetComponentInParent<Animation_Disappear>().StartAnimation(openedCard_03.GetComponent<ACardInfo>(), 0);
-                        gameManager.GetComponent<GameManager>().MinusRestCards(1);
+                        gameManager.MinusRestCards(1);
                     }
                     else if (CurrentSetting.aSetOfCard == ASetOfCard.FourCards)
                     {
                         gameObject.GetComponentInParent<Animation_Disappear>().StartAnimation(openedCard_03.GetComponent<ACardInfo>(), 0);
                         gameObject.GetComponentInParent<Animation_Disappear>().StartAnimation(openedCard_04.GetComponent<ACardInfo>(), 0);
-                        gameManager.GetComponent<GameManager>().MinusRestCards(2);
+                        gameManager.MinusRestCards(2);
                     }
                 }
         }

@@ -136,10 +136,6 @@ public class DialogManager : MonoBehaviour
     /// 新記録数の順位
     /// </summary>
     int newRecordIndex = -1;
-    /// <summary>
-    /// Eventデリゲート
-    /// </summary>
-    static TweenCallback cg;
 
     // Use this for initialization
     void Start()
@@ -741,12 +737,10 @@ public class DialogManager : MonoBehaviour
         totalScore = score + timeBonus + flippedTimesBonus;
         //プレイ記録設定
         dataRecord = new RecordManager.DataRecord(totalScore, maxCombo, playTime, flippedTimes, DateTime.Now.ToString("yy/MM/dd HH:mm:ss"), true);
-        //プレイ記録取得
-        RecordManager m = RecordManager.recordManagerInstance;
         //プレイ記録初期化
-        m.initialize();
+        recordManager.initialize();
         //プレイ記録追加
-        m.InsertNewRecord(dataRecord);
+        recordManager.InsertNewRecord(dataRecord);
 
         displayProgress = 0;
 

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 public class JPNPrefectureSet : ACardSet
 {
     private JPNPrefectureData[] cardDataSet;
-    private bool Flag = false;
     private int regionCombo = 0;
     private string previousRegion = string.Empty;
 
@@ -579,8 +578,6 @@ public class JPNPrefectureSet : ACardSet
         targetGameObject.transform.Find("background").GetComponent<Image>().enabled = true;
         targetGameObject.GetComponentInChildren<Text>().text = ((JPNPrefectureData)targetData).AddInfoText;
         targetGameObject.GetComponentInChildren<Text>().enabled = true; 
-
-        string[] filePath = targetData.FilePath.Split('/');
 
         return targetGameObject;
     }

@@ -915,7 +915,7 @@ public class NationalFlagSet : ACardSet
             case ASetOfCard.TwoCards:
             default:
                 pts = CalculatePoints(CardManager.openedCard_01.GetComponent<ACardInfo>(), CardManager.openedCard_02.GetComponent<ACardInfo>());
-                break; ;
+                break;
         }
 
 

@@ -73,8 +73,7 @@ public class RecordManager {
 
     ///デフォルトスコアを作成
     private void MakeDefaultRecord(){
-        int cardnumber = CurrentSetting.cardSetNumber;
-        cardnumber = 24;
+        int cardnumber = 24;
         dataRecordSet = new DataRecordSet();
         for(int i = 0; i < dataRecordSet.dataRecord.Length; i++) {
             dataRecordSet.dataRecord[i] = new DataRecord((10 * (i + 1) * (cardnumber / 24)), ((i + 1) * (cardnumber / 24)), (180 - i * 12 * 24 / cardnumber), (cardnumber - i * (cardnumber / 24) * 2), "18/01/01 00:00:00", false);
@@ -98,11 +97,7 @@ public class RecordManager {
         }
         using (FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read)) {
             using (StreamReader reader = new StreamReader(fileStream)) {
-                DataRecordSet data = JsonUtility.FromJson<DataRecordSet>(reader.ReadToEnd());
-                if (data == null) {
-                    return null;
-                }
-                return data;
+                return JsonUtility.FromJson<DataRecordSet>(reader.ReadToEnd());
             }
         }
     }

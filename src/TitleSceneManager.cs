@@ -94,9 +94,6 @@ public class TitleSceneManager : MonoBehaviour
     //クリックしたか
     private bool clicked; 
 
-    //一時保存
-    private bool tempAutoDisapper;
-
     //言語変更
     private LocalizedLanguageManager LLM;
 

@@ -11,12 +11,6 @@ public class TrumpCardInfo : ACardInfo
     {
     }
 
-    #region static field
-
-    static TweenCallback cb;
-
-    #endregion
-
     #region property
     
     /// <summary>
