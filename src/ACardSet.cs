@@ -47,7 +47,7 @@ public abstract class ACardSet : ICardSet {
         
         int points;
         int passedSeconds;
-        int remainningBonusSeconds;
+        int remainingBonusSeconds;
 		int bonus = 50;
         switch (CurrentSetting.aSetOfCard) {
             case ASetOfCard.ThreeCards:
@@ -74,8 +74,8 @@ public abstract class ACardSet : ICardSet {
         if ((this.preMatchupTime != 0) && passedSeconds < 5 && passedSeconds >= 1) {
             //Time Bonusは50pts
             //残り時間は5秒
-            remainningBonusSeconds = 5 - passedSeconds;
-            MakeMessagePrefab(comboCount, "Time Bonus" + " + <size=45>" + remainningBonusSeconds * bonus + "</size> pts", rColor, 30, 400, 200, 0, 0, 2, new Color32(0, 0, 0, 255), 3, 1.5f, 1f, 0, 0, DoTweenMode.DoMoveY);
+            remainingBonusSeconds = 5 - passedSeconds;
+            MakeMessagePrefab(comboCount, "Time Bonus" + " + <size=45>" + remainingBonusSeconds * bonus + "</size> pts", rColor, 30, 400, 200, 0, 0, 2, new Color32(0, 0, 0, 255), 3, 1.5f, 1f, 0, 0, DoTweenMode.DoMoveY);
         } else {
             //残り時間が0秒の場合
             passedSeconds = 5;

@@ -217,22 +217,22 @@ public class AtomicSymbolSet : ACardSet
     {
         AtomicSymbolData tempCard = new AtomicSymbolData();
 
-        System.Random ram = new System.Random();
+        System.Random random = new System.Random();
         //　同じランダムな値が生成されないように少しずらす
-        System.Random ram1 = new System.Random(ram.Next(500));
-        System.Random ram2 = new System.Random(ram.Next(1000));
+        System.Random randomFirst = new System.Random(random.Next(500));
+        System.Random randomSecond = new System.Random(random.Next(1000));
 
         int j;
         int k;
         for (int i = 0; i < 4; i++)
         {
-            ram1 = new System.Random(ram.Next(2000));
-            ram2 = new System.Random(ram.Next(2000, 2500));
+            randomFirst = new System.Random(random.Next(2000));
+            randomSecond = new System.Random(random.Next(2000, 2500));
 
             for (int r = 0; r < tempCardData.Length; r++)
             {
-                j = ram1.Next(tempCardData.Length);
-                k = ram2.Next(tempCardData.Length);
+                j = randomFirst.Next(tempCardData.Length);
+                k = randomSecond.Next(tempCardData.Length);
 
                 if (j != k)
                 {
@@ -243,10 +243,10 @@ public class AtomicSymbolSet : ACardSet
             }
         }
 
-        ram1 = new System.Random(ram.Next(2500, 3000));
+        randomFirst = new System.Random(random.Next(2500, 3000));
         for (int r = 0; r < tempCardData.Length; r++)
         {
-            j = ram1.Next(tempCardData.Length);
+            j = randomFirst.Next(tempCardData.Length);
 
             if (j != r)
             {
@@ -264,30 +264,30 @@ public class AtomicSymbolSet : ACardSet
     {
 
         AtomicSymbolData tempCard = new AtomicSymbolData();
-        System.Random ram = new System.Random();
+        System.Random random = new System.Random();
         for (int i = 0; i < cardDataSet.Length; i++)
         {
-            int j = ram.Next(cardDataSet.Length);
+            int j = random.Next(cardDataSet.Length);
 
             ExchangeData(tempCard, cardDataSet[i]);
             ExchangeData(cardDataSet[i], cardDataSet[j]);
             ExchangeData(cardDataSet[j], tempCard);
         }
 
-        System.Random ram1 = new System.Random(1000);
+        System.Random randomFirst = new System.Random(1000);
         for (int i = 0; i < cardDataSet.Length; i++)
         {
-            int j = ram1.Next(cardDataSet.Length);
+            int j = randomFirst.Next(cardDataSet.Length);
 
             ExchangeData(tempCard, cardDataSet[i]);
             ExchangeData(cardDataSet[i], cardDataSet[j]);
             ExchangeData(cardDataSet[j], tempCard);
         }
 
-        System.Random ram2 = new System.Random(2000);
+        System.Random randomSecond = new System.Random(2000);
         for (int i = 0; i < cardDataSet.Length; i++)
         {
-            int j = ram2.Next(cardDataSet.Length);
+            int j = randomSecond.Next(cardDataSet.Length);
 
             ExchangeData(tempCard, cardDataSet[i]);
             ExchangeData(cardDataSet[i], cardDataSet[j]);

@@ -21,9 +21,9 @@ public class CardManager : MonoBehaviour
     public GameObject addInfoObject_Text;
     public GameObject addInfoObject_Image;
 
-    private bool isWaitDisapper = false;
+    private bool isWaitDisappear = false;
     private bool isWaitFacedown = false;
-    private bool isStopDisapperProcess = false;
+    private bool isStopDisappearProcess = false;
     private bool isStopFacedownProcess = false;
     private bool isAddInfoEnd = false;
 
@@ -242,7 +242,7 @@ public class CardManager : MonoBehaviour
     {
         bool isExecMatched = false;
         // 最初のカードが開かれた場合
-        if (openedCard_01 != null && !this.isStopDisapperProcess)
+        if (openedCard_01 != null && !this.isStopDisappearProcess)
         {
             SetImage(0, openedCard_01);
 
@@ -305,13 +305,13 @@ public class CardManager : MonoBehaviour
 
                     if (openedCard_01.GetComponent<ACardInfo>().GetType() != typeof(TrumpCardInfo) && !CurrentSetting.isAutoDisappear)
                     {
-                        isStopDisapperProcess = true;
+                        isStopDisappearProcess = true;
                         CurrentSetting.isCardOpened = true;
                     }
                     else
                     {
-                        isStopDisapperProcess = true;
-                        this.isWaitDisapper = true;
+                        isStopDisappearProcess = true;
+                        this.isWaitDisappear = true;
                     }
 
                     if (CurrentSetting.hasAdditionalData && CurrentSetting.isUseAdditionalData &&
@@ -362,15 +362,15 @@ public class CardManager : MonoBehaviour
             }
         }
 
-        if (this.isWaitDisapper)
+        if (this.isWaitDisappear)
         {
                 if (!CurrentSetting.hasAdditionalData || // 追加情報がないとき
                     !CurrentSetting.isUseAdditionalData || // 追加情報の使用がOFFのとき
                     (CurrentSetting.isUseAdditionalData && // 追加情報の使用がONで
                     CurrentSetting.cardSetKind != CardSetKind.TrumpCard && this.isAddInfoEnd)) // カード情報がNoneでない場合かチェック
                 {
-                    this.isStopDisapperProcess = false;
-                    this.isWaitDisapper = false;
+                    this.isStopDisappearProcess = false;
+                    this.isWaitDisappear = false;
                     CurrentSetting.isCardOpened = false;
                     this.isAddInfoEnd = false;
 
@@ -449,11 +449,11 @@ public class CardManager : MonoBehaviour
 		{
 			if (!CurrentSetting.isMenuOpened && !this.isReposiPhase)
 			{
-				if(!CurrentSetting.hasAdditionalData && this.isStopDisapperProcess ||
-					 (!CurrentSetting.isUseAdditionalData && this.isStopDisapperProcess)
-					 || (CurrentSetting.isUseAdditionalData && CurrentSetting.cardSetKind != CardSetKind.TrumpCard && this.isStopDisapperProcess && this.isAddInfoEnd))
+				if(!CurrentSetting.hasAdditionalData && this.isStopDisappearProcess ||
+					 (!CurrentSetting.isUseAdditionalData && this.isStopDisappearProcess)
+					 || (CurrentSetting.isUseAdditionalData && CurrentSetting.cardSetKind != CardSetKind.TrumpCard && this.isStopDisappearProcess && this.isAddInfoEnd))
 				{
-					this.isWaitDisapper = true;
+					this.isWaitDisappear = true;
 				}
 				else if (this.isStopFacedownProcess)
 				{

@@ -353,7 +353,7 @@ public class JPNPrefectureSet : ACardSet
     }
 
     // テキスト描画成分
-    private void SetTextComponent(GameObject targetCard, List<int> processedNumberList, JPNPrefectureData nfd, int i)
+    private void SetTextComponent(GameObject targetCard, List<int> processedNumberList, JPNPrefectureData jpfd, int i)
     {
         Text tempText = AddAndSetTextComponent("cardText", targetCard,
              isSupportRichText: true, 
@@ -363,7 +363,7 @@ public class JPNPrefectureSet : ACardSet
 
         SetTextComponentSize(CurrentSetting.cardContents, tempText);
 
-        BuildTextComponent(CurrentSetting.cardContents, processedNumberList, nfd, i, targetCard, tempText);
+        BuildTextComponent(CurrentSetting.cardContents, processedNumberList, jpfd, i, targetCard, tempText);
 
         if (CurrentSetting.isDebug || CurrentSetting.isCompletelyVisible)
         {
@@ -455,9 +455,9 @@ public class JPNPrefectureSet : ACardSet
     public override int GetPointsAndDoMessageAnimation(int comboCount)
     {
         int points;
-        int timeBonus;
-        int femergerBonus = 50;
-        int regionComboBouns = 50;
+        int passedSeconds;
+        int timeBonus = 50;
+        int regionBonus = 50;
 
         switch (CurrentSetting.aSetOfCard)
         {
@@ -481,28 +481,28 @@ public class JPNPrefectureSet : ACardSet
                 break;
         }
 
-        Color white = new Color(1f, 1f, 1f);
+        Color white = Color.white;
 
-        timeBonus = (int)(ts.elapsedTime - preMatchupTime);
+        passedSeconds = (int)(ts.elapsedTime - preMatchupTime);
 
         MakeMessagePrefab(comboCount, string.Empty, white, 0, 400, 200, 0, 300, 2, new Color32(0, 0, 0, 255), 2, 3.5f, 1f, 0f, 0f, DoTweenMode.DoMoveY);
         MakeMessagePrefab(comboCount, "+ <size=65>" + points * comboCount + "</size> pts", white, 0, 400, 200, 0, 200, 2, new Color32(0, 0, 0, 255), 2, 2.5f, 1f, 0f, 0f, DoTweenMode.DoMoveY);
 
         if (CurrentSetting.isCompletelyVisible)
         {
-            regionComboBouns = 10;
-            femergerBonus = 10;
+            regionBonus = 10;
+            timeBonus = 10;
         }
 
-        if (preMatchupTime != 0 && timeBonus < 5 && timeBonus >= 1)
+        if (preMatchupTime != 0 && passedSeconds < 5 && passedSeconds >= 1)
         {
             MakeMessagePrefab(comboCount, 
-                              "Time Bonus + <size=45>" + (5 - timeBonus) * femergerBonus + "</size> pts", 
+                              "Time Bonus + <size=45>" + (5 - passedSeconds) * timeBonus + "</size> pts", 
                               white, 30, 400, 200, 0, 100, 2, new Color32(0, 0, 0, 255), 2, 1.5f, 1f, 0f, 0f, DoTweenMode.DoMoveY);
         }
         else 
         {
-            timeBonus = 5;
+            passedSeconds = 5;
         }
 
         if (((JPNPrefectureData)CardManager.openedCard_01.GetComponent<ACardInfo>().CardData).Region_ENG == previousRegion)
@@ -517,7 +517,7 @@ public class JPNPrefectureSet : ACardSet
         if (regionCombo > 0)
         {
             MakeMessagePrefab(comboCount, 
-                              "Region <size=45>" + regionCombo + "</size>Combo <size=45>" + regionComboBouns * regionCombo + "</size> pts", 
+                              "Region <size=45>" + regionCombo + "</size>Combo <size=45>" + regionBonus * regionCombo + "</size> pts", 
                               white, 30, 400, 200, 0, 0, 2, new Color32(0, 0, 0, 255), 2, 0.5f, 1f, 0f, 0f, DoTweenMode.DoMoveY);
         }
 
@@ -526,8 +526,8 @@ public class JPNPrefectureSet : ACardSet
         preMatchupTime = ts.elapsedTime;
 
         return (points * comboCount) + 
-               ((5 - timeBonus) * femergerBonus) + 
-               (regionComboBouns * regionCombo);
+               ((5 - passedSeconds) * timeBonus) + 
+               (regionBonus * regionCombo);
     }
 
     public override GameObject InitializeAdditionalInformationObject(GameObject targetGameObject)

@@ -164,13 +164,13 @@ public class KanjiSet : ACardSet
 
         ShuffleData(tempCardData);
 
-        List<int> dummyCardSetList = new List<int>();
+        List<int> processedNumberList = new List<int>();
 
         foreach (var data in tempCardData)
         {
             Cards[counter].GetComponent<KanjiInfo>().Initialize(data);
-            SetTextComponent(Cards[counter], dummyCardSetList, data, counter);
-            SetupBackImage(dummyCardSetList, data, Cards[counter].GetComponent<KanjiInfo>().gameObject);
+            SetTextComponent(Cards[counter], processedNumberList, data, counter);
+            SetupBackImage(processedNumberList, data, Cards[counter].GetComponent<KanjiInfo>().gameObject);
             if (CurrentSetting.isDebug || CurrentSetting.isCompletelyVisible)
             {
                 Cards[counter].GetComponent<KanjiInfo>().gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/cards/blank");

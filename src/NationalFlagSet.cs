@@ -545,26 +545,26 @@ public class NationalFlagSet : ACardSet
         GameObject targetObject = new GameObject("cardImage");
         targetObject.transform.parent = targetCard.transform;
         targetObject.transform.localScale = new Vector3(1, 1, 1);
-        Image image2 = targetObject.AddComponent<Image>();
-        image2.sprite = Resources.Load<Sprite>(targetCard.GetComponent<ACardInfo>().CardData.FilePath);
-        image2.preserveAspect = true;
-        image2.raycastTarget = false;
+        Image image = targetObject.AddComponent<Image>();
+        image.sprite = Resources.Load<Sprite>(targetCard.GetComponent<ACardInfo>().CardData.FilePath);
+        image.preserveAspect = true;
+        image.raycastTarget = false;
 
         if (CurrentSetting.isDetailDisplay)
         {
             switch (maxCardNumber)
             {
                 case 24:
-                    image2.rectTransform.sizeDelta = new Vector2(160, 132);
-                    image2.rectTransform.localPosition = new Vector2(0, -66);
+                    image.rectTransform.sizeDelta = new Vector2(160, 132);
+                    image.rectTransform.localPosition = new Vector2(0, -66);
                     break;
                 case 36:
-                    image2.rectTransform.sizeDelta = new Vector2(125, 125);
-                    image2.rectTransform.localPosition = new Vector2(0, -55);
+                    image.rectTransform.sizeDelta = new Vector2(125, 125);
+                    image.rectTransform.localPosition = new Vector2(0, -55);
                     break;
                 case 48:
-                    image2.rectTransform.sizeDelta = new Vector2(118, 80);
-                    image2.rectTransform.localPosition = new Vector2(0, -50);
+                    image.rectTransform.sizeDelta = new Vector2(118, 80);
+                    image.rectTransform.localPosition = new Vector2(0, -50);
                     break;
             }
         }
@@ -572,27 +572,27 @@ public class NationalFlagSet : ACardSet
             switch (maxCardNumber)
             {
                 case 24:
-                    image2.rectTransform.sizeDelta = new Vector2(175, 140);
-                    image2.rectTransform.localPosition = new Vector2(0, -75);
+                    image.rectTransform.sizeDelta = new Vector2(175, 140);
+                    image.rectTransform.localPosition = new Vector2(0, -75);
                     break;
                 case 36:
-                    image2.rectTransform.sizeDelta = new Vector2(150, 125);
-                    image2.rectTransform.localPosition = new Vector2(0, -65);
+                    image.rectTransform.sizeDelta = new Vector2(150, 125);
+                    image.rectTransform.localPosition = new Vector2(0, -65);
                     break;
                 case 48:
-                    image2.rectTransform.sizeDelta = new Vector2(125, 80);
-                    image2.rectTransform.localPosition = new Vector2(0, -60);
+                    image.rectTransform.sizeDelta = new Vector2(125, 80);
+                    image.rectTransform.localPosition = new Vector2(0, -60);
                     break;
             }
         }
 
         if (CurrentSetting.isDebug || CurrentSetting.isCompletelyVisible)
         {
-            image2.GetComponent<Image>().enabled = true;
+            image.GetComponent<Image>().enabled = true;
         }
         else
         {
-            image2.GetComponent<Image>().enabled = false;
+            image.GetComponent<Image>().enabled = false;
         }
     }
 
@@ -900,8 +900,8 @@ public class NationalFlagSet : ACardSet
     {
 
         int pts;
-        int timeBonus;
-        int timeBonusSeconds = 50;
+        int passedSeconds;
+        int timeBonus = 50;
         int regionBonus = 50;
 
         switch (CurrentSetting.aSetOfCard)
@@ -921,7 +921,7 @@ public class NationalFlagSet : ACardSet
 
         Color32 color = Color.white;
 
-        timeBonus = (int)(ts.elapsedTime - preMatchupTime);
+        passedSeconds = (int)(ts.elapsedTime - preMatchupTime);
 
 
 
@@ -932,16 +932,16 @@ public class NationalFlagSet : ACardSet
         //カードスタートシーンで全部見えるようにしているときは、あげるポイントを少なくします
         if (CurrentSetting.isCompletelyVisible)
         {
-            timeBonusSeconds = 10;
+            timeBonus = 10;
             regionBonus = 10;
         }
 
-        if (preMatchupTime != 0 && timeBonus < 5 && timeBonus >= 1) {
-            MakeMessagePrefab(comboCount, "Time Bonus + <size=45>" + ((5-timeBonus) * (timeBonusSeconds)) + "</size> pts", color, 30, 400, 200, 0, 100, 2, new Color32(0, 0, 0, 255), 2, 1.5f, 1.0f, 0.0f, 0.0f, DoTweenMode.DoMoveY);
+        if (preMatchupTime != 0 && passedSeconds < 5 && passedSeconds >= 1) {
+            MakeMessagePrefab(comboCount, "Time Bonus + <size=45>" + ((5-passedSeconds) * (timeBonus)) + "</size> pts", color, 30, 400, 200, 0, 100, 2, new Color32(0, 0, 0, 255), 2, 1.5f, 1.0f, 0.0f, 0.0f, DoTweenMode.DoMoveY);
         }
         else 
         { 
-            timeBonus = 5;
+            passedSeconds = 5;
         }
 
 
@@ -962,7 +962,7 @@ public class NationalFlagSet : ACardSet
 
         preMatchupTime = ts.elapsedTime;
 
-        return (pts * comboCount) + ((5 - timeBonus) * (timeBonusSeconds)) + regionBonus * regionCombo;
+        return (pts * comboCount) + ((5 - passedSeconds) * (timeBonus)) + regionBonus * regionCombo;
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ public class ScreenScroll : MonoBehaviour
     /// </summary>
     public float moveSpeed = 450000;
     float horizontalPosition;
-    float varticalPosition;
+    float verticalPosition;
     Vector2 beforePoint;
     Vector2 nowPoint;
 
@@ -48,11 +48,11 @@ public class ScreenScroll : MonoBehaviour
                 }
                 if ((nowPoint.y - beforePoint.y) != 0)
                 {
-                    varticalPosition = (nowPoint.y - beforePoint.y) * -1;
-                    varticalPosition *= moveSpeed * Time.deltaTime;
+                    verticalPosition = (nowPoint.y - beforePoint.y) * -1;
+                    verticalPosition *= moveSpeed * Time.deltaTime;
                     mainCamera.transform.position = new Vector3(
                         mainCamera.transform.position.x,
-                       (Mathf.Clamp(mainCamera.transform.position.y + varticalPosition,
+                       (Mathf.Clamp(mainCamera.transform.position.y + verticalPosition,
                         -3.0f, 4.0f)), //6くらい移動できるように，縦が中央に揃える4
                         0.0f);
                 }

@@ -144,12 +144,12 @@ public class TrumpCardSet : ACardSet
         }else
         {
             // 省くテーブルを生成する
-            List<int> e = GenerateSkipNumber(numberOfElementsToSkip, (cardDataSet.Length / 4));
+            List<int> skipNumberList = GenerateSkipNumber(numberOfElementsToSkip, (cardDataSet.Length / 4));
 
             while (n < cardDataSet.Length)
             {
                 // 省くテーブルに入っていなければカードをセットする
-                if (e.Contains(cardDataSet[n].Number) == false)
+                if (skipNumberList.Contains(cardDataSet[n].Number) == false)
                 {
                     // ThreeCardsモードの時は、スート3のカードを読み飛ばす
                     if (CurrentSetting.aSetOfCard == ASetOfCard.ThreeCards && cardDataSet[n].Suit == 3)
